@@ -23,7 +23,10 @@ namespace Prevody
 
             DateTime start = DateTime.Now;
             Console.Write("Počet pokusů: "); //vstupni velicina pocet pokusu
-            pocet = Int32.Parse(Console.ReadLine());
+            while (!Int32.TryParse(Console.ReadLine() ?? "0", out pocet)) //nečíselný vstup: zeptat se znovu
+            {
+                Console.Write("Počet pokusů: ");
+            }
 
             while (polpokusu < pocet)
             {

@@ -12,7 +12,7 @@ namespace Prevody.Tests
         static string Bin(int n) => Convert.ToString(n, 2).PadLeft(8, '0').Insert(4, " ");
 
         // Runs Prevody.dll in a new folder; answer(round, number) gives the typed hex and binary.
-        static (string output, string report) Play(int rounds, Func<int, int, string[]> answer)
+        static (string output, string report) Play(int rounds, Func<int, int, string[]> answer, string before = "")
         {
             string dir = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             Directory.CreateDirectory(dir);
@@ -25,6 +25,7 @@ namespace Prevody.Tests
             };
             using var p = Process.Start(info);
             var output = new StringBuilder();
+            p.StandardInput.Write(before);
             p.StandardInput.WriteLine(rounds);
             for (int round = 1; round <= rounds; round++)
             {
@@ -58,7 +59,8 @@ namespace Prevody.Tests
         [Fact]
         public void WrongPartsAreMarkedAndCounted()
         {
-            var (output, _) = Play(2, (round, n) => round == 1 ? new[] { ((n + 1) % 256).ToString("x2"), Bin(n) } : new[] { "", "" });
+            var (output, _) = Play(2, (round, n) => round == 1 ? new[] { ((n + 1) % 256).ToString("x2"), Bin(n) } : new[] { "", "" }, "dva\n\n");
+            Assert.Contains("Počet pokusů: Počet pokusů: Počet pokusů: 1) ", output);
             Assert.Contains("chyba:\t\tHexa2) ", output);
             Assert.Contains("chyba:\t\tHexa\tBin\n", output);
             Assert.Contains("chyby: 3 ", output);
