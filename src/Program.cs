@@ -22,11 +22,10 @@ namespace Prevody
             string hexa, bin, spatnavysledek; //vypočtené hexa, bin; špatný výsledek
 
             DateTime start = DateTime.Now;
-            Console.Write("Počet pokusů: "); //vstupni velicina pocet pokusu
-            while (!Int32.TryParse(Console.ReadLine() ?? "0", out pocet)) //nečíselný vstup: zeptat se znovu
+            do
             {
-                Console.Write("Počet pokusů: ");
-            }
+                Console.Write("Počet pokusů: "); //vstupni velicina pocet pokusu
+            } while (!Int32.TryParse(Console.ReadLine() ?? "0", out pocet)); //nečíselný vstup: zeptat se znovu
 
             while (polpokusu < pocet)
             {
