@@ -8,7 +8,7 @@ namespace Prevody
         /// <summary>
         /// The log file is recreated on every run, so the previous log is overwritten.
         /// </summary>
-        static FileStream fs = new FileStream("prevody.txt", FileMode.Create); 
+        static FileStream fs = new FileStream(cesta, FileMode.Create); 
         static StreamWriter sw = new StreamWriter(fs);
 
         static void Main(string[] args)
