@@ -14,10 +14,10 @@ namespace Prevody
         static void Main(string[] args)
         {
             Random nahoda = new Random();
-            string se, hexazadano, vypis; //se zadano
+            string binzadano, hexazadano, vypis;
             int nahodnecislo;
-            int polpokusu = 0;
-            int chybyy = 0; //kolik celkem chyb nadelal
+            int cislopokusu = 0;
+            int chyby = 0; //kolik celkem chyb nadelal
             int minuty, pocet; //klopotný výpočet délky testu       
             string hexa, bin, spatnavysledek; //vypočtené hexa, bin; špatný výsledek
 
@@ -27,12 +27,12 @@ namespace Prevody
                 Console.Write("Počet pokusů: "); //vstupni velicina pocet pokusu
             } while (!Int32.TryParse(Console.ReadLine() ?? "0", out pocet)); //nečíselný vstup: zeptat se znovu
 
-            while (polpokusu < pocet)
+            while (cislopokusu < pocet)
             {
                 // This gives a value from 0 to 255, which fits in two hex digits or eight bits.
                 nahodnecislo = nahoda.Next(256);
-                polpokusu++;
-                Console.WriteLine("{0}) Zadáno desítkové číslo {1}", polpokusu, nahodnecislo);
+                cislopokusu++;
+                Console.WriteLine("{0}) Zadáno desítkové číslo {1}", cislopokusu, nahodnecislo);
                 Console.Write("Zadej hexa ve tvaru x resp. xx: ");
                 hexazadano = Console.ReadLine().ToUpper();
                 hexazadano = hexazadano.Trim();
@@ -45,17 +45,17 @@ namespace Prevody
                 }               
                 //bin
                 Console.Write("Zadej binární ve tvaru xxxx xxxx: ");
-                se = Console.ReadLine();//zadane binarni
-                se = se.Trim();
+                binzadano = Console.ReadLine();//zadane binarni
+                binzadano = binzadano.Trim();
                 // The binary digits are parsed as a decimal int so that the custom format pads
                 // them to eight digits with a space in the middle. For example, 5 becomes "101",
                 // then 101, then "0000 0101".
                 bin = String.Format("{0:0000 0000}", int.Parse(String.Format(Convert.ToString(nahodnecislo, 2), "")));               
 
-                vypis = String.Format("{0})\t\thexa\tbinárně", polpokusu);
+                vypis = String.Format("{0})\t\thexa\tbinárně", cislopokusu);
                 sw.WriteLine(vypis);
                 Console.WriteLine(vypis);
-                vypis = String.Format("zadáno\t\t{0}\t{1}", hexazadano, se);
+                vypis = String.Format("zadáno\t\t{0}\t{1}", hexazadano, binzadano);
                 sw.WriteLine(vypis);
                 Console.WriteLine(vypis);
                 
@@ -68,12 +68,12 @@ namespace Prevody
                 if (hexazadano != hexa)
                 {
                     spatnavysledek = spatnavysledek + "\tHexa";
-                    chybyy++;
+                    chyby++;
                 }
-                if (se != bin)
+                if (binzadano != bin)
                 {
                     spatnavysledek = spatnavysledek + "\tBin";
-                    chybyy++;
+                    chyby++;
                 }                
                 if (spatnavysledek == "")
                 {
@@ -90,7 +90,7 @@ namespace Prevody
             DateTime cas = DateTime.Now;
             // Whole seconds are divided by 60.0 for display, so 150 s shows as 2.50 minutes.
             minuty = (int)cas.Subtract(start).TotalSeconds;
-            vypis = String.Format("\nchyby: {0}   čas: {1:n2} minut", chybyy, minuty / 60.0);
+            vypis = String.Format("\nchyby: {0}   čas: {1:n2} minut", chyby, minuty / 60.0);
             sw.Write(vypis);
             Console.Write(vypis);
 
