@@ -18,7 +18,7 @@ namespace Prevody
             int nahodnecislo;
             int cislopokusu = 0;
             int chyby = 0; //kolik celkem chyb nadelal
-            int minuty, pocet; //klopotný výpočet délky testu       
+            int sekundy, pocet; //klopotný výpočet délky testu       
             string hexa, bin, spatnavysledek; //vypočtené hexa, bin; špatný výsledek
 
             DateTime start = DateTime.Now;
@@ -89,8 +89,8 @@ namespace Prevody
 
             DateTime cas = DateTime.Now;
             // Whole seconds are divided by 60.0 for display, so 150 s shows as 2.50 minutes.
-            minuty = (int)cas.Subtract(start).TotalSeconds;
-            vypis = String.Format("\nchyby: {0}   čas: {1:n2} minut", chyby, minuty / 60.0);
+            sekundy = (int)cas.Subtract(start).TotalSeconds;
+            vypis = String.Format("\nchyby: {0}   čas: {1:n2} minut", chyby, sekundy / 60.0);
             sw.Write(vypis);
             Console.Write(vypis);
 
