@@ -50,7 +50,7 @@ namespace Prevody
                 // The binary digits are parsed as a decimal int so that the custom format pads
                 // them to eight digits with a space in the middle. For example, 5 becomes "101",
                 // then 101, then "0000 0101".
-                bin = String.Format("{0:0000 0000}", int.Parse(String.Format(Convert.ToString(nahodnecislo, 2), "")));               
+                bin = String.Format("{0:0000 0000}", int.Parse(Convert.ToString(nahodnecislo, 2)));               
 
                 vypis = String.Format("{0})\t\thexa\tbinárně", cislopokusu);
                 sw.WriteLine(vypis);
@@ -59,7 +59,7 @@ namespace Prevody
                 sw.WriteLine(vypis);
                 Console.WriteLine(vypis);
                 
-                vypis = String.Format("vypočteno\t{0}\t{1}\n", hexa.ToUpper(), bin);
+                vypis = String.Format("vypočteno\t{0}\t{1}\n", hexa, bin);
                 sw.WriteLine(vypis);
                 Console.Write(vypis);
                 
